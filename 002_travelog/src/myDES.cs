@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace travelog
+{
+	class myDES
+	{
+		public myDES(){
+			
+		}
+	}
+}
