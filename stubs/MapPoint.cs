@@ -128,17 +128,17 @@ namespace Interop.MapPoint
 
 		public Location XYToLocation(int X, int Y)
 		{
-			return new Location(this, centreLatitude - (Y - Height / 2.0) * degreesPerPixel, centreLongitude + (X - Width / 2.0) * degreesPerPixel);
+			return new Location(this, centreLatitude - (Y - Height / 2) * degreesPerPixel, centreLongitude + (X - Width / 2) * degreesPerPixel);
 		}
 
 		public int LocationToX(Location Location)
 		{
-			return (int)Math.Round(Width / 2.0 + (Location.longitude - centreLongitude) / degreesPerPixel);
+			return (int)Math.Round(Width / 2 + (Location.longitude - centreLongitude) / degreesPerPixel);
 		}
 
 		public int LocationToY(Location Location)
 		{
-			return (int)Math.Round(Height / 2.0 - (Location.latitude - centreLatitude) / degreesPerPixel);
+			return (int)Math.Round(Height / 2 - (Location.latitude - centreLatitude) / degreesPerPixel);
 		}
 
 		public void ZoomIn()

@@ -86,6 +86,26 @@ namespace travelog
 		private System.Windows.Forms.Button buttonZoomIn;
 		private System.ComponentModel.IContainer components;
 
+		public Form1()
+		{
+			InitializeComponent();
+
+			home = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+			userList = new ArrayList();
+			gpsPoints = new ArrayList();
+			gpsLines = new ArrayList();
+			mappointSymbolTable = new int[32];
+			// Line colours by speed, one for each 10 of speed; the last for 60 and above.
+			speed_color = new Color[] { Color.Blue, Color.DodgerBlue, Color.Green, Color.YellowGreen, Color.Gold, Color.Orange, Color.Red };
+
+			openTerritory(null);
+
+			locNorthPole = pMap.GetLocation(90, 0, 1.0);
+			locSouthPole = pMap.GetLocation(-90, 0, 1.0);
+			locSantaCruz = pMap.GetLocation(36.9741, -122.0308, 1.0);
+			halfEarth = pMap.Distance(locNorthPole, locSouthPole);
+		}
+
 		protected override void Dispose(bool disposing )
 		{
 			if( disposing )
@@ -928,6 +948,406 @@ namespace travelog
 		{
 			// One copy of the visible map area, normal quality, portrait.
 			pMap.PrintOut("", "", 1, Interop.MapPoint.GeoPrintArea.geoPrintMap, Interop.MapPoint.GeoPrintQuality.geoPrintQualityNormal, Interop.MapPoint.GeoPrintOrientation.geoPrintPortrait, false, false, false, false);
+		}
+
+		private void menuItemNewMap_Click(object sender, System.EventArgs e)
+		{
+			if (territoryChanged) SaveTerritory();
+			openTerritory(null);
+		}
+
+		private void menuItemLoadMap_Click(object sender, System.EventArgs e)
+		{
+			OpenFileDialog openFileDialog1 = null;
+
+			if (territoryChanged) SaveTerritory();
+
+			openFileDialog1 = new OpenFileDialog();
+			openFileDialog1.InitialDirectory = Path.Combine(home, "Maps\\");
+			openFileDialog1.Filter = "KML Tracker Map Files (*.ptm)|*.ptm";
+			openFileDialog1.Title = "Load Territory";
+
+			if (openFileDialog1.ShowDialog() == DialogResult.OK)
+				openTerritory(openFileDialog1.FileName);
+
+			openFileDialog1.Dispose();
+		}
+
+		/// <summary>
+		/// Opens the territory in fileName, or a new one from the template where fileName is null, and
+		/// forgets the old one's users and lines. A map without the 32 symbols is refused, and a new one
+		/// started instead. The users file beside the map gives its users back, each joined to the
+		/// pushpin set of its name.
+		/// </summary>
+		private void openTerritory(string fileName)
+		{
+			string[] fields;
+			TravelogUser user;
+
+			gpsPoints.Clear();
+			gpsLines.Clear();
+			userList.Clear();
+			gListBoxUser.Items.Clear();
+			listBox2.Items.Clear();
+			selectedLine = null;
+			crosshair = null;
+			travelogUser = null;
+			this.comboBox1.Enabled = false;
+			this.comboBox2.Enabled = false;
+			this.label1.Text = "";
+			this.label1.ImageIndex = -1;
+			this.label2.Text = "";
+			enableUserMenus(false);
+
+			if (fileName != null)
+			{
+				pMap = axMappointControl1.OpenMap(fileName);
+				if (!isSyvefenMap())
+				{
+					MessageBox.Show(Path.GetFileName(fileName) + " is not a KML Tracker map: it lacks the tracker's symbols.", "Load Map", MessageBoxButtons.OK);
+					fileName = null;
+				}
+			}
+
+			if (fileName == null)
+			{
+				pMap = axMappointControl1.NewMap(Path.Combine(home, "Maps\\Template.ptt"));
+				isSyvefenMap();
+			}
+			else if (File.Exists(Path.ChangeExtension(fileName, ".usr")))
+			{
+				foreach (string line in File.ReadAllLines(Path.ChangeExtension(fileName, ".usr")))
+				{
+					fields = line.Split('\t');
+					user = new TravelogUser();
+					user.Name = fields[0];
+					user.SerialNumber = decimal.Parse(fields[1]);
+					user.Symbol = int.Parse(fields[2]);
+					foreach (Interop.MapPoint.DataSet set in pMap.DataSets)
+						if (string.Equals(set.Name, user.Name)) user.UserPushpinSet = set;
+					userList.Add(user);
+					gListBoxUser.Items.Add(new GListBoxItem(user.Name, user.Symbol));
+				}
+				this.comboBox1.Enabled = (userList.Count > 0);
+			}
+
+			territoryChanged = false;
+			this.Text = "Syvefen KML Tracker   " + Path.GetFileNameWithoutExtension(this.axMappointControl1.FullMapName);
+		}
+
+		/// <summary>
+		/// Writes the users file beside the saved map: a line a user, its name, serial number and symbol.
+		/// </summary>
+		private void SaveUsersPushpins()
+		{
+			StreamWriter sw = new StreamWriter(Path.ChangeExtension(this.axMappointControl1.FullMapName, ".usr"));
+
+			foreach (TravelogUser user in userList)
+				sw.WriteLine("{0}\t{1}\t{2}", user.Name, user.SerialNumber, user.Symbol);
+
+			sw.Close();
+		}
+
+		/// <summary>
+		/// The menus that need a current user.
+		/// </summary>
+		private void enableUserMenus(bool enabled)
+		{
+			this.menuItemEditUser.Enabled = enabled;
+			this.menuItemImportGPS.Enabled = enabled;
+			this.menuItemDeleteUser.Enabled = enabled;
+			this.menuItemFind.Enabled = enabled;
+			this.menuItemReport.Enabled = enabled;
+			this.menuItemSpeed.Enabled = enabled;
+			this.menuItemDeleteDates.Enabled = false;
+		}
+
+		private void menuItemAddUser_Click(object sender, System.EventArgs e)
+		{
+			TravelogUser user = new TravelogUser();
+
+			user.Name = "";
+			if (!new UserForm().EditUser(user)) return;
+
+			user.UserPushpinSet = pMap.DataSets.AddPushpinSet(user.Name);
+			user.UserPushpinSet.Symbol = (short)mappointSymbolTable[user.Symbol];
+			userList.Add(user);
+			gListBoxUser.Items.Add(new GListBoxItem(user.Name, user.Symbol));
+			this.comboBox1.Enabled = true;
+			territoryChanged = true;
+		}
+
+		private void menuItemEditUser_Click(object sender, System.EventArgs e)
+		{
+			GListBoxItem item = gListBoxUser.Items[userList.IndexOf(travelogUser)] as GListBoxItem;
+
+			if (!new UserForm().EditUser(travelogUser)) return;
+
+			travelogUser.UserPushpinSet.Name = travelogUser.Name;
+			travelogUser.UserPushpinSet.Symbol = (short)mappointSymbolTable[travelogUser.Symbol];
+			item.Text = travelogUser.Name;
+			item.ImageIndex = travelogUser.Symbol;
+			gListBoxUser.Invalidate();
+			this.label1.Text = item.Text;
+			this.label1.ImageIndex = item.ImageIndex;
+			territoryChanged = true;
+		}
+
+		/// <summary>
+		/// Leaving the list closes it; where the choice changed, the chosen user becomes the current
+		/// one and the dates list shows that user's dates.
+		/// </summary>
+		private void gListBoxUser_MouseLeave(object sender, System.EventArgs e)
+		{
+			this.gListBoxUser.Visible = false;
+			this.gListBoxUser.Enabled = false;
+			this.comboBox1.DroppedDown = false;
+
+			this.Focus();
+
+			if (this.gListBoxUserSelectedIndexChanged == false || gListBoxUser.SelectedIndex < 0) return;
+
+			this.gListBoxUserSelectedIndexChanged = false;
+
+			axMappointControl1.MousePointer = Interop.MapPoint.GeoPointer.geoPointerHourglass;
+			// The lists hold the users in the same order.
+			travelogUser = userList[gListBoxUser.SelectedIndex] as TravelogUser;
+			clearLines();
+			fillDates();
+			this.comboBox2.Enabled = true;
+			enableUserMenus(true);
+			axMappointControl1.MousePointer = Interop.MapPoint.GeoPointer.geoPointerDefault;
+		}
+
+		/// <summary>
+		/// listBox2 lists the distinct dates of the current user's records, none selected.
+		/// </summary>
+		private void fillDates()
+		{
+			string date;
+
+			listBox2.Items.Clear();
+			this.label2.Text = "";
+
+			foreach (GpsPoint p in GpsDevice.ReadPoints(GpsDevice.StorePath(travelogUser, home, ".gps")))
+			{
+				date = p.time.ToString("yyyy-MM-dd");
+				if (!listBox2.Items.Contains(date)) listBox2.Items.Add(date);
+			}
+		}
+
+		/// <summary>
+		/// Draws the records of the selected dates as lines between consecutive valid locations, each
+		/// coloured by its speed and named with its time and speed.
+		/// </summary>
+		private void drawSelectedLines()
+		{
+			GpsPoint last = null;
+			GpsLine line = null;
+			Interop.MapPoint.Shape s = null;
+
+			if (listBox2.SelectedItems.Count == 0) return;
+
+			foreach (GpsPoint p in GpsDevice.ReadPoints(GpsDevice.StorePath(travelogUser, home, ".gps")))
+			{
+				if (!listBox2.SelectedItems.Contains(p.time.ToString("yyyy-MM-dd")))
+				{
+					last = null;
+					continue;
+				}
+
+				gpsPoints.Add(p);
+				if (!p.valid_location) continue;
+
+				if (last != null)
+				{
+					line = new GpsLine();
+					line.start = pMap.GetLocation(last.latitude, last.longitude, 1.0);
+					line.end = pMap.GetLocation(p.latitude, p.longitude, 1.0);
+					line.start_time = last.time;
+					line.end_time = p.time;
+					line.speed = p.speed;
+					line.start_latitude = last.latitude;
+					line.start_longitude = last.longitude;
+					line.end_latitude = p.latitude;
+					line.end_longitude = p.longitude;
+					line.ignition_on = p.ignition_on;
+					gpsLines.Add(line);
+
+					s = pMap.Shapes.AddLine(line.start, line.end);
+					s.Line.ForeColor = ColorTranslator.ToOle(speed_color[Math.Min((int)(line.speed / 10), speed_color.Length - 1)]);
+					s.Line.Weight = 2;
+					s.Name = p.time.ToString() + "  speed " + line.speed.ToString("F0");
+				}
+
+				last = p;
+			}
+		}
+
+		/// <summary>
+		/// Deletes the drawn lines and forgets their records.
+		/// </summary>
+		private void clearLines()
+		{
+			foreach (Interop.MapPoint.Shape s in pMap.Shapes)
+				if (s.Type == Interop.MapPoint.GeoShapeType.geoLine) s.Delete();
+
+			gpsPoints.Clear();
+			gpsLines.Clear();
+		}
+
+		private void menuItemImportGPS_Click(object sender, System.EventArgs e)
+		{
+			OpenFileDialog openFileDialog1 = new OpenFileDialog();
+
+			openFileDialog1.Filter = "Tracker Files (*.*)|*.*";
+			openFileDialog1.Title = "Import GPS";
+
+			if (openFileDialog1.ShowDialog() == DialogResult.OK)
+			{
+				axMappointControl1.MousePointer = Interop.MapPoint.GeoPointer.geoPointerHourglass;
+				importGPS(openFileDialog1.FileName);
+				axMappointControl1.MousePointer = Interop.MapPoint.GeoPointer.geoPointerDefault;
+			}
+
+			openFileDialog1.Dispose();
+		}
+
+		/// <summary>
+		/// Appends the tracker's records to the user's store, then a report row for each trip among
+		/// them: a run of consecutive records with the ignition on, from its first to its last record.
+		/// </summary>
+		private void importGPS(string fileName)
+		{
+			ArrayList points = GpsDevice.ReadPoints(fileName);
+			GpsPoint start = null;
+			GpsPoint p = null;
+			FileStream fs = null;
+			StreamWriter swRpt = null;
+			int i;
+
+			Directory.CreateDirectory(Path.Combine(home, "Data"));
+			fs = new FileStream(GpsDevice.StorePath(travelogUser, home, ".gps"), FileMode.Append);
+			fs.Write(File.ReadAllBytes(fileName), 0, points.Count * GpsDevice.RecordSize);
+			fs.Close();
+
+			swRpt = new StreamWriter(GpsDevice.StorePath(travelogUser, home, ".csv"), true);
+			progressBar1.Maximum = points.Count;
+			progressBar1.Value = 0;
+
+			for (i = 0; i < points.Count; i++)
+			{
+				p = points[i] as GpsPoint;
+
+				if (p.ignition_on && start == null) start = p;
+
+				if (p.ignition_on && (i == points.Count - 1 || !(points[i + 1] as GpsPoint).ignition_on))
+				{
+					swRpt.Write("{0},", start.time.ToString("yyyy-MM-dd HH:mm:ss"));
+					getNearestLocation(pMap.GetLocation(start.latitude, start.longitude, 1.0), swRpt);
+					swRpt.Write("{0},", p.time.ToString("yyyy-MM-dd HH:mm:ss"));
+					getNearestLocation(pMap.GetLocation(p.latitude, p.longitude, 1.0), swRpt);
+					swRpt.WriteLine();
+					start = null;
+				}
+
+				progressBar1.Value = i + 1;
+			}
+
+			swRpt.Close();
+			clearLines();
+			fillDates();
+		}
+
+		private void menuItemDeleteSelectedDates_Click(object sender, System.EventArgs e)
+		{
+			deleteDates(new ArrayList(listBox2.SelectedItems));
+		}
+
+		private void menuItemDeleteAllDates_Click(object sender, System.EventArgs e)
+		{
+			deleteDates(new ArrayList(listBox2.Items));
+		}
+
+		/// <summary>
+		/// Removes the records of the dates from the user's store, and the report rows of the trips
+		/// that start on them.
+		/// </summary>
+		private void deleteDates(ArrayList dates)
+		{
+			string store = GpsDevice.StorePath(travelogUser, home, ".gps");
+			string report = GpsDevice.StorePath(travelogUser, home, ".csv");
+			byte[] data = File.ReadAllBytes(store);
+			ArrayList points = GpsDevice.ReadPoints(store);
+			FileStream fs = null;
+			StreamWriter swRpt = null;
+			int i;
+
+			fs = new FileStream(store, FileMode.Create);
+			for (i = 0; i < points.Count; i++)
+				if (!dates.Contains((points[i] as GpsPoint).time.ToString("yyyy-MM-dd")))
+					fs.Write(data, i * GpsDevice.RecordSize, GpsDevice.RecordSize);
+			fs.Close();
+
+			if (File.Exists(report))
+			{
+				string[] rows = File.ReadAllLines(report);
+
+				swRpt = new StreamWriter(report);
+				// A row starts with its start time, "yyyy-MM-dd HH:mm:ss".
+				foreach (string row in rows)
+					if (!dates.Contains(row.Substring(0, 10))) swRpt.WriteLine(row);
+				swRpt.Close();
+			}
+
+			clearLines();
+			fillDates();
+			this.menuItemDeleteDates.Enabled = false;
+		}
+
+		/// <summary>
+		/// Moves the crosshair pushpin to the record and centres the view on it.
+		/// </summary>
+		private void showRecord(GpsPoint p)
+		{
+			Interop.MapPoint.Location loc = pMap.GetLocation(p.latitude, p.longitude, 1.0);
+
+			if (crosshair == null)
+				crosshair = pMap.AddPushpin(loc, "crosshair");
+			else
+				crosshair.Location = loc;
+
+			loc.GoTo();
+		}
+
+		/// <summary>
+		/// The user's record at the time chosen in the report.
+		/// </summary>
+		private void showRecordAt(DateTime time)
+		{
+			foreach (GpsPoint p in GpsDevice.ReadPoints(GpsDevice.StorePath(travelogUser, home, ".gps")))
+			{
+				if (p.time == time)
+				{
+					showRecord(p);
+					return;
+				}
+			}
+		}
+
+		private void reportStartSelected(object sender, System.EventArgs e)
+		{
+			showRecordAt(reportForm.selectedTime);
+		}
+
+		private void reportStopSelected(object sender, System.EventArgs e)
+		{
+			showRecordAt(reportForm.selectedTime);
+		}
+
+		private void speedTimeSelected(object sender, System.EventArgs e)
+		{
+			showRecord(GpsDevice.ReadPoints(GpsDevice.StorePath(travelogUser, home, ".gps"))[(int)(speedForm.selectedPosition / GpsDevice.RecordSize)] as GpsPoint);
 		}
 	}
 }

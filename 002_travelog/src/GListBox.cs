@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 
@@ -67,6 +68,29 @@ namespace travelog
 			DrawMode = DrawMode.OwnerDrawFixed;
 		}
 
+		/// <summary>
+		/// Draws the item's image from ImageList at its ImageIndex, where there is one, then its text.
+		/// </summary>
+		protected override void OnDrawItem(DrawItemEventArgs e)
+		{
+			GListBoxItem item;
+			int left = e.Bounds.Left;
+
+			e.DrawBackground();
+			e.DrawFocusRectangle();
+			if (e.Index < 0 || e.Index >= Items.Count) return;
+
+			item = Items[e.Index] as GListBoxItem;
+			if (_myImageList != null)
+			{
+				if (item != null && item.ImageIndex >= 0 && item.ImageIndex < _myImageList.Images.Count)
+					_myImageList.Draw(e.Graphics, left, e.Bounds.Top, item.ImageIndex);
+				left += _myImageList.ImageSize.Width;
+			}
+
+			using (Brush brush = new SolidBrush(e.ForeColor))
+				e.Graphics.DrawString(Items[e.Index].ToString(), e.Font, brush, left, e.Bounds.Top);
+		}
 	}
 	
 	// end of class GListBox

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.IO;
 using System.Windows.Forms;
 
 namespace travelog
@@ -137,5 +139,45 @@ namespace travelog
 		public bool antenna_short;
 		public bool valid_location;
 		public bool valid_time;
+	}
+
+	// GpsDevice Class: a tracker's memory and a user's store hold the same 16-byte records,
+	// gpsbuffer0 then gpsbuffer1.
+	class GpsDevice
+	{
+		public const int RecordSize = 16;
+
+		/// <summary>
+		/// The user's store (extension ".gps") or trip report (".csv"): home\Data\(serial number).
+		/// </summary>
+		public static string StorePath(TravelogUser user, string home, string extension)
+		{
+			return Path.Combine(home, "Data\\" + user.SerialNumber + extension);
+		}
+
+		/// <summary>
+		/// Every whole record of the file in file order; none where there is no file.
+		/// </summary>
+		public static ArrayList ReadPoints(string fileName)
+		{
+			ArrayList points = new ArrayList();
+			byte[] data;
+			byte[] gpsbuffer0;
+			byte[] gpsbuffer1;
+
+			if (!File.Exists(fileName)) return points;
+
+			data = File.ReadAllBytes(fileName);
+			for (int i = 0; i + RecordSize <= data.Length; i += RecordSize)
+			{
+				gpsbuffer0 = new byte[8];
+				gpsbuffer1 = new byte[8];
+				Array.Copy(data, i, gpsbuffer0, 0, 8);
+				Array.Copy(data, i + 8, gpsbuffer1, 0, 8);
+				points.Add(new GpsPoint(gpsbuffer0, gpsbuffer1));
+			}
+
+			return points;
+		}
 	}
 }

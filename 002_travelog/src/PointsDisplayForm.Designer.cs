@@ -7,7 +7,7 @@ namespace travelog
 	/// <summary>
 	/// Summary description for PointsDisplayForm.
 	/// </summary>
-	public class PointsDisplayForm : System.Windows.Forms.Form
+	public partial class PointsDisplayForm : System.Windows.Forms.Form
 	{
 		private ColumnHeader columnHeader1;
 		private ColumnHeader columnHeader2;
