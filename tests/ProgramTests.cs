@@ -125,7 +125,7 @@ namespace travelog.Tests
 				ListBox users = app.Get<ListBox>("gListBoxUser");
 				app.AddUser("Ann", 1, 0);
 				using (Graphics r = Graphics.FromImage(red)) r.Clear(Color.Red);
-				app.Get<ImageList>("imageList1").Images.Add(red);
+				app.Get<ImageList>("imageList1").Images[0] = red;
 
 				typeof(ListBox).GetMethod("OnDrawItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
 					.Invoke(users, new object[] { new DrawItemEventArgs(g, users.Font, new Rectangle(0, 0, 160, 16), 0, DrawItemState.None, Color.Black, Color.White) });
@@ -201,7 +201,7 @@ namespace travelog.Tests
 				int y = (app.Map.LocationToY(app.Map.GetLocation(36.97, -122.03, 1)) + app.Map.LocationToY(app.Map.GetLocation(36.98, -122.03, 1))) / 2;
 				WrapperTests.Mouse(app.Get<AxInterop.MapPoint.AxMappointControl>("axMappointControl1"), "MouseClick", MouseButtons.Left, x, y);
 				Assert.Equal(first.Name, app.Get<Shape>("selectedLine").Text);
-				Assert.StartsWith(new DateTime(2026, 12, 10, 8, 1, 0).ToString(), first.Name);
+				Assert.Equal(new DateTime(2026, 12, 10, 8, 1, 0).ToLongTimeString() + "  25", first.Name);
 
 				app.Click("menuItemDeleteSelectedDates");
 				Assert.Equal(0, Lines(app.Map));

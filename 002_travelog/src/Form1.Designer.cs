@@ -407,9 +407,11 @@ namespace travelog
 			// 
 			// gListBoxUser
 			// 
+			this.gListBoxUser.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			this.gListBoxUser.Enabled = false;
 			this.gListBoxUser.ImageList = this.imageList1;
 			this.gListBoxUser.ItemHeight = 16;
+			this.gListBoxUser.IntegralHeight = false;
 			this.gListBoxUser.Location = new System.Drawing.Point(48, 26);
 			this.gListBoxUser.Name = "gListBoxUser";
 			this.gListBoxUser.Size = new System.Drawing.Size(160, 100);
@@ -420,7 +422,9 @@ namespace travelog
 			// 
 			// listBox2
 			// 
+			this.listBox2.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			this.listBox2.Enabled = false;
+			this.listBox2.IntegralHeight = false;
 			this.listBox2.Location = new System.Drawing.Point(264, 26);
 			this.listBox2.Name = "listBox2";
 			this.listBox2.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;

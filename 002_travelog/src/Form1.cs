@@ -90,6 +90,10 @@ namespace travelog
 		{
 			InitializeComponent();
 
+			// The symbols' pictures are not here: blank ones keep their places in imageList1.
+			for (int i = 0; i < 32; i++)
+				imageList1.Images.Add(new Bitmap(16, 16));
+
 			home = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 			userList = new ArrayList();
 			gpsPoints = new ArrayList();
@@ -739,7 +743,8 @@ namespace travelog
 		{
 			if (territoryChanged) SaveTerritory();
 			// Marked saved whether or not the user chose to save, so the map is left without
-			// further save handling.
+			// further save handling, and Form1_Closing, which Application.Exit raises, asks no more.
+			territoryChanged = false;
 			this.pMap.Saved = true;
 			Application.Exit();
 		}
@@ -1177,7 +1182,7 @@ namespace travelog
 					s = pMap.Shapes.AddLine(line.start, line.end);
 					s.Line.ForeColor = ColorTranslator.ToOle(speed_color[Math.Min((int)(line.speed / 10), speed_color.Length - 1)]);
 					s.Line.Weight = 2;
-					s.Name = p.time.ToString() + "  speed " + line.speed.ToString("F0");
+					s.Name = p.time.ToLongTimeString() + "  " + line.speed.ToString("F0");
 				}
 
 				last = p;

@@ -123,16 +123,16 @@ namespace travelog
 			// 
 			this.labelStartTime.Location = new System.Drawing.Point(24, 16);
 			this.labelStartTime.Name = "labelStartTime";
-			this.labelStartTime.Size = new System.Drawing.Size(136, 10);
+			this.labelStartTime.Size = new System.Drawing.Size(136, 14);
 			this.labelStartTime.TabIndex = 4;
 			this.labelStartTime.TextAlign = ContentAlignment.MiddleLeft;
 			// 
 			// labelXY
 			// 
 			this.labelXY.Anchor = ((AnchorStyles) ((AnchorStyles.Bottom | (AnchorStyles.Left | AnchorStyles.Right))));
-			this.labelXY.Location = new System.Drawing.Point(16, 256);
+			this.labelXY.Location = new System.Drawing.Point(16, 254);
 			this.labelXY.Name = "labelXY";
-			this.labelXY.Size = new System.Drawing.Size(520, 10);
+			this.labelXY.Size = new System.Drawing.Size(520, 14);
 			this.labelXY.TabIndex = 5;
 			this.labelXY.TextAlign = ContentAlignment.MiddleCenter;
 			// 
