@@ -1054,7 +1054,7 @@ namespace travelog
 		}
 
 		/// <summary>
-		/// The menus that need a current user.
+		/// The menus that need a current user; Delete Dates waits for chosen dates as well.
 		/// </summary>
 		private void enableUserMenus(bool enabled)
 		{
