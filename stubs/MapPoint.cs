@@ -378,7 +378,7 @@ namespace Interop.MapPoint
 			this.location = location;
 		}
 
-		public string Name { get; set; }
+		public string Name { get; private set; }
 
 		public Location Location
 		{

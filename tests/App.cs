@@ -94,6 +94,7 @@ namespace travelog.Tests
 		{
 			Set("territoryChanged", false);
 			Form.Dispose();
+			Directory.Delete(Home, true);
 		}
 	}
 
