@@ -60,15 +60,15 @@ namespace travelog.Tests
 		}
 
 		/// <summary>
-		/// Adds a user through the Add User dialog and chooses it from the user list.
+		/// Adds a user through the Add User dialog, typing the numbers into their boxes, and chooses it from the user list.
 		/// </summary>
 		public TravelogUser AddUser(string name, decimal serialNumber, int symbol)
 		{
 			ListBox users = Get<ListBox>("gListBoxUser");
 			Answer(f => {
 				f.Controls["textBoxName"].Text = name;
-				((NumericUpDown)f.Controls["numericUpDownSerialNumber"]).Value = serialNumber;
-				((NumericUpDown)f.Controls["numericUpDownSymbol"]).Value = symbol;
+				f.Controls["numericUpDownSerialNumber"].Text = serialNumber.ToString();
+				f.Controls["numericUpDownSymbol"].Text = symbol.ToString();
 				((Button)f.AcceptButton).PerformClick();
 			});
 			Click("menuItemAddUser");

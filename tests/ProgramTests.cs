@@ -99,12 +99,14 @@ namespace travelog.Tests
 				app.AddUser("Ann", 1, 0);
 				TravelogUser bob = app.AddUser("Bob", 2, 17);
 				Assert.Equal("Bob", bob.UserPushpinSet.Name);
+				Assert.Equal(2m, bob.SerialNumber);
 				Assert.Equal(app.Get<int[]>("mappointSymbolTable")[17], bob.UserPushpinSet.Symbol);
 				Assert.True(app.Get<MenuItem>("menuItemImportGPS").Enabled);
 
-				App.Answer(f => { f.Controls["textBoxName"].Text = "Rob"; ((Button)f.AcceptButton).PerformClick(); });
+				App.Answer(f => { f.Controls["textBoxName"].Text = "Rob"; f.Controls["numericUpDownSymbol"].Text = "5"; ((Button)f.AcceptButton).PerformClick(); });
 				app.Click("menuItemEditUser");
 				Assert.Equal("Rob", bob.UserPushpinSet.Name);
+				Assert.Equal(app.Get<int[]>("mappointSymbolTable")[5], bob.UserPushpinSet.Symbol);
 				Assert.Equal("Rob", app.Get<Label>("label1").Text);
 
 				App.Answer(f => f.DialogResult = DialogResult.Yes);

@@ -140,6 +140,13 @@ namespace travelog
 
 			if (ShowDialog() != DialogResult.OK) return false;
 
+			// Mono's NumericUpDown can miss a box's first edit and keep its old Value; writing the typed text
+			// back makes the box parse it and hold it to its range.
+			foreach (NumericUpDown box in new NumericUpDown[] {numericUpDownSerialNumber, numericUpDownSymbol}) {
+				string typed = box.Text;
+				box.Text = "";
+				box.Text = typed;
+			}
 			user.Name = textBoxName.Text;
 			user.SerialNumber = numericUpDownSerialNumber.Value;
 			user.Symbol = (int) numericUpDownSymbol.Value;
