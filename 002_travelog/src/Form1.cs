@@ -260,13 +260,7 @@ namespace travelog
 				this.label1.Text = "";
 				this.label1.ImageIndex = -1;
 				this.label1.BackColor = System.Drawing.SystemColors.Control;
-				this.menuItemEditUser.Enabled = false;
-				this.menuItemImportGPS.Enabled = false;
-				this.menuItemDeleteUser.Enabled = false;
-				this.menuItemFind.Enabled = false;
-				this.menuItemReport.Enabled = false;
-				this.menuItemSpeed.Enabled = false;
-				this.menuItemDeleteDates.Enabled = false;
+				enableUserMenus(false);
 				// With no users left, every action that needs a current user is disabled.
 				this.travelogUser = null;
 			}
