@@ -267,6 +267,12 @@ namespace travelog.Tests
 				PointsDisplayForm points = (PointsDisplayForm)field("pointsDisplayForm");
 				Assert.Equal(11, points.Controls.OfType<ListView>().First().Items.Count);
 				points.Close();
+
+				// A right-click past the last record zooms in and scrolls no further than that record.
+				speed.Controls.OfType<Button>().First(b => b.Text == "Zoom Out").PerformClick();
+				call("pictureBox1_MouseDown", new object[] { picture, new MouseEventArgs(MouseButtons.Right, 1, picture.Width - 2, 10, 0) });
+				call("pictureBox1_Click", new object[] { picture, EventArgs.Empty });
+				Assert.Equal(new DateTime(2026, 12, 11, 8, 1, 0), field("startingTime"));
 				speed.Close();
 			}
 		}

@@ -295,6 +295,7 @@ namespace travelog
 
 			p.Dispose();
 			drawFont.Dispose();
+			sf.Dispose();
 		}  
 
 		private void pictureBox1_SizeChanged(object sender, System.EventArgs e) {
@@ -326,21 +327,21 @@ namespace travelog
 				case 1:
 					bins = 10;
 					span = new TimeSpan((long) 600000000);
-					xString = "hh:mm";
+					xString = "HH:mm";
 					hScrollBar1.SmallChange = 1;
 					hScrollBar1.LargeChange = 6;
 					break;
 				case 2:
 					bins = 6;
 					span = new TimeSpan((long) 6000000000);
-					xString = "hh:mm";
+					xString = "HH:mm";
 					hScrollBar1.SmallChange = 10;
 					hScrollBar1.LargeChange = 60;
 					break;
 				case 3:
 					bins = 6;
 					span = new TimeSpan((long) 36000000000);
-					xString = "hh:mm";
+					xString = "HH:mm";
 					hScrollBar1.SmallChange = 60;
 					hScrollBar1.LargeChange = 360;
 					break;
@@ -397,6 +398,7 @@ namespace travelog
 			DateTime newStartingTime = startingTime.AddTicks(ts.Ticks * (mouseX - x_indent) / limit);
 			DateTime newStartingTimeCurved = newStartingTime;
 			if (zoomlevel != 1) {
+				buttonZoomOut.Enabled = true;
 				zoomlevel--;
 				if (zoomlevel == 1) buttonZoomIn.Enabled = false;
 				calibrate();
@@ -406,8 +408,9 @@ namespace travelog
 
 			newValue = (int) ((newStartingTimeCurved.Subtract(earliestTime)).TotalMinutes);
 			// A click left of the plot gives a negative offset, so it is clamped to the first
-			// minute.
+			// minute; one past the last record, to the highest reachable Value.
 			if (newValue < 0) newValue = 0;
+			if (newValue > hScrollBar1.Maximum - hScrollBar1.LargeChange + 1) newValue = hScrollBar1.Maximum - hScrollBar1.LargeChange + 1;
 			hScrollBar1.Value = newValue;
 		}
 		public event System.EventHandler TimeSelected;
