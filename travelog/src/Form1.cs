@@ -912,7 +912,7 @@ namespace travelog
 			double rad;
 			double Longitude;
 			double Latitude;
-			double Longitude2;
+			double arcFromMeridian;
 			Interop.MapPoint.Location loc = null;
 
 			loc = this.pMap.XYToLocation(e.x, e.y);
@@ -921,9 +921,9 @@ namespace travelog
 			// degrees of arc. Example: a distance of halfEarth/4 gives 90 - 45 = 45 degrees north,
 			// and halfEarth/2 gives 0.
 			Latitude = 90 - (180 * (this.pMap.Distance(locNorthPole, loc)) / halfEarth);
-			// Longitude2 is the arc distance from the point on the same latitude at longitude 0 to
+			// arcFromMeridian is the arc distance from the point on the same latitude at longitude 0 to
 			// the pointer, which gives the longitude difference below.
-			Longitude2 = this.pMap.Distance(this.pMap.GetLocation(Latitude, 0, 1.0), loc);
+			arcFromMeridian = this.pMap.Distance(this.pMap.GetLocation(Latitude, 0, 1.0), loc);
 
 			rad = Latitude * Math.PI / 180;
 
@@ -932,7 +932,7 @@ namespace travelog
 			// Acos only returns 0..180, so the sign is added separately. At lat ±90 the divisor is
 			// zero, and a ratio outside ±1 makes Acos return NaN, which the labels then show.
 			Longitude = 180 * Math.Acos(
-				(Math.Cos(Longitude2 * 2 * Math.PI / (2 * halfEarth))
+				(Math.Cos(arcFromMeridian * 2 * Math.PI / (2 * halfEarth))
 				- Math.Sin(rad) * Math.Sin(rad)) / (Math.Cos(rad) * Math.Cos(rad))) / Math.PI;
 
 			// Points within a quarter turn of arc (halfEarth/2) of locSantaCruz are shown with

@@ -414,8 +414,8 @@ namespace travelog
 			hScrollBar1.Value = newValue;
 		}
 		public event System.EventHandler TimeSelected;
-		protected void raise_TimeSelected(object i1, System.EventArgs i2) { if (TimeSelected != null) TimeSelected(i1, i2); }
+		protected void raise_TimeSelected(object sender, System.EventArgs e) { if (TimeSelected != null) TimeSelected(sender, e); }
 		public event System.EventHandler FormClosed;
-		protected void raise_FormClosed(object i1, System.EventArgs i2) { if (FormClosed != null) FormClosed(i1, i2); }
+		protected void raise_FormClosed(object sender, System.EventArgs e) { if (FormClosed != null) FormClosed(sender, e); }
 	}
 }
