@@ -131,7 +131,6 @@ namespace travelog
 		{
 			int i;
 			string symStr = null;
-			Interop.MapPoint.GeoPointer pointer;
 
 			for (i=0; i < 32; i++)
 				mappointSymbolTable[i] = -1;
@@ -139,8 +138,6 @@ namespace travelog
 			// Symbol IDs are taken as 0..Count-1 and cast to Int16.
 			for (i=0; i < pMap.Symbols.Count; i++)
 			{
-				pointer = axMappointControl1.MousePointer;
-
 				symStr = pMap.Symbols.ItemByID((Int16)i).Name;
 
 				// The -1 checks keep the first ID found for a name when a name repeats.
@@ -289,7 +286,6 @@ namespace travelog
 		/// </summary>
 		private void getNearestLocation(Interop.MapPoint.Location pLoc, StreamWriter swRpt)
 		{
-			bool Formfound = true;
 			int m;
 			int n;
 			Interop.MapPoint.Pushpin toPin = null;
@@ -359,22 +355,22 @@ namespace travelog
 			// Probes the exact pixel first, then square rings 10 px apart. Ring 1 has 8 probes and
 			// ring 2 has 16, so there are 25 probes in all, no more than 20 px from the centre on
 			// either axis, and nearer rings come first.
-			if (findNearestLocation(x, y, swRpt) == Formfound) return;
+			if (findNearestLocation(x, y, swRpt)) return;
 
 			for (m = 1; m < 3; m++)
 			{
 				// Left and right columns of ring m, corners included.
 				for (n = -m; n <= m; n++)
 				{
-					if (findNearestLocation(x + (m * 10), y + (n * 10), swRpt) == Formfound) return;
-					if (findNearestLocation(x - (m * 10), y + (n * 10), swRpt) == Formfound) return;
+					if (findNearestLocation(x + (m * 10), y + (n * 10), swRpt)) return;
+					if (findNearestLocation(x - (m * 10), y + (n * 10), swRpt)) return;
 				}
 
 				// Top and bottom rows without the corners, which the columns already covered.
 				for (n = -m + 1; n < m; n++)
 				{
-					if (findNearestLocation(x + (n * 10), y + (m * 10), swRpt) == Formfound) return;
-					if (findNearestLocation(x + (n * 10), y - (m * 10), swRpt) == Formfound) return;
+					if (findNearestLocation(x + (n * 10), y + (m * 10), swRpt)) return;
+					if (findNearestLocation(x + (n * 10), y - (m * 10), swRpt)) return;
 				}
 			}
 

@@ -256,8 +256,7 @@ namespace travelog
 			for (indent = x_indent; indent < pictureBox1.Width; indent += ((pictureBox1.Width - x_indent - 1) / bins)) {
 				e.Graphics.DrawLine(p, indent, 0, indent, pictureBox1.Height - 1 - y_indent);
 				e.Graphics.DrawString(workingTime.ToString(xString), drawFont, Brushes.Black, Convert.ToSingle(indent), Convert.ToSingle(pictureBox1.Height - 1 - y_indent), sf);
-				DateTime t = workingTime.Add(span);
-				workingTime = t;
+				workingTime = workingTime.Add(span);
 			}
 
 			// Y-axis
@@ -380,7 +379,6 @@ namespace travelog
 			// Scroll values are minutes. The highest reachable Value is Maximum - LargeChange + 1,
 			// which here equals the minutes from earliest to latest.
 			hScrollBar1.Maximum = (int) ((latestTime.Subtract(earliestTime)).TotalMinutes + hScrollBar1.LargeChange - 1);
-			hScrollBar1.Maximum = (int) ((latestTime.Subtract(earliestTime)).TotalMinutes + hScrollBar1.LargeChange - 1);
 		}
 		private void buttonPoints_Click(object sender, System.EventArgs e) {
 			pointsDisplayForm = new PointsDisplayForm();
@@ -396,7 +394,6 @@ namespace travelog
 			// Maps the clicked pixel to a time, zooms in one level, then scrolls so that time
 			// becomes the new left edge.
 			DateTime newStartingTime = startingTime.AddTicks(ts.Ticks * (mouseX - x_indent) / limit);
-			DateTime newStartingTimeCurved = newStartingTime;
 			if (zoomlevel != 1) {
 				buttonZoomOut.Enabled = true;
 				zoomlevel--;
@@ -406,7 +403,7 @@ namespace travelog
 				hScrollBar1_ValueChanged(sender, e);
 			}
 
-			newValue = (int) ((newStartingTimeCurved.Subtract(earliestTime)).TotalMinutes);
+			newValue = (int) ((newStartingTime.Subtract(earliestTime)).TotalMinutes);
 			// A click left of the plot gives a negative offset, so it is clamped to the first
 			// minute; one past the last record, to the highest reachable Value.
 			if (newValue < 0) newValue = 0;
