@@ -43,13 +43,13 @@ namespace travelog
 				lat = (gpsbuffer0[4]<<24) +
 					(gpsbuffer0[5]<<16) + 
 					(gpsbuffer0[6]<<8) + 
-					(gpsbuffer0[7] & (byte)0xFF);
+					(gpsbuffer0[7] & 0xFF);
 				// The low two bits of byte 3 hold the cold-start and ignition flags, so they are
 				// masked out of the longitude.
 				lon = ((uint)gpsbuffer1[0]<<24) + 
 					((uint)gpsbuffer1[1]<<16) + 
 					((uint)gpsbuffer1[2]<<8) + 
-					((uint)gpsbuffer1[3] & (uint)0xFC);
+					((uint)gpsbuffer1[3] & 0xFC);
 			
 				xspeed = (short)((gpsbuffer0[0] <<8) + gpsbuffer0[1]);
 				if ((gpsbuffer0[0] & 0x80) != 0)
@@ -81,10 +81,10 @@ namespace travelog
 			speed = Math.Sqrt(xspeed*xspeed + yspeed*yspeed);
 			// One unit equals 90/2^30 degrees of latitude. For example, lat 0x40000000 decodes to
 			// 90.0.
-			latitude = (double) lat * 90.0/Math.Pow(2,30);
+			latitude = lat * 90.0/Math.Pow(2,30);
 			// One unit equals 180/2^31 degrees, so the unsigned range covers 0 to 360. Values
 			// above 180 wrap to negative (west) longitude.
-			longitude = (double) lon * 180.0/Math.Pow(2,31);
+			longitude = lon * 180.0/Math.Pow(2,31);
 
 			if (longitude > 180.0)
 				longitude -= 360.0;
@@ -92,7 +92,7 @@ namespace travelog
 			// The seconds count from 1980-01-06 00:00, and that start moment carries an
 			// Unspecified kind, so ToLocalTime treats it as UTC.
 			time = new DateTime(1980,1,6,0,0,0);
-			time = time.AddSeconds((double)tValue);
+			time = time.AddSeconds(tValue);
 			time = time.ToLocalTime();
 
 			// The cold-start, ignition and card flags are active-low: a 0 bit sets the flag true.

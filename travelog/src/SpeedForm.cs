@@ -320,54 +320,54 @@ namespace travelog
 			hScrollBar1_ValueChanged(sender, e);
 		}
 		private void calibrate() {
-			// Span ticks are 100 ns each, so 600000000 is one minute and 864000000000 is one day.
+			// Span ticks are 100 ns each: 6000000000 is ten minutes, 6048000000000 a week, 26784000000000 31 days.
 			// SmallChange and LargeChange are in minutes, e.g. 1440 is one day.
 			switch (zoomlevel) {
 				case 1:
 					bins = 10;
-					span = new TimeSpan((long) 600000000);
+					span = new TimeSpan(TimeSpan.TicksPerMinute);
 					xString = "HH:mm";
 					hScrollBar1.SmallChange = 1;
 					hScrollBar1.LargeChange = 6;
 					break;
 				case 2:
 					bins = 6;
-					span = new TimeSpan((long) 6000000000);
+					span = new TimeSpan(6000000000);
 					xString = "HH:mm";
 					hScrollBar1.SmallChange = 10;
 					hScrollBar1.LargeChange = 60;
 					break;
 				case 3:
 					bins = 6;
-					span = new TimeSpan((long) 36000000000);
+					span = new TimeSpan(TimeSpan.TicksPerHour);
 					xString = "HH:mm";
 					hScrollBar1.SmallChange = 60;
 					hScrollBar1.LargeChange = 360;
 					break;
 				case 4:
 					bins = 24;
-					span = new TimeSpan((long) 36000000000);
+					span = new TimeSpan(TimeSpan.TicksPerHour);
 					xString = "HH";
 					hScrollBar1.SmallChange = 60;
 					hScrollBar1.LargeChange = 1440;
 					break;
 				case 5:
 					bins = 7;
-					span = new TimeSpan((long) 864000000000);
+					span = new TimeSpan(TimeSpan.TicksPerDay);
 					xString = "MMM d";
 					hScrollBar1.SmallChange = 1440;
 					hScrollBar1.LargeChange = 10080;
 					break;
 				case 6:
 					bins = 4;
-					span = new TimeSpan((long) 6048000000000);
+					span = new TimeSpan(6048000000000);
 					xString = "MMM d";
 					hScrollBar1.SmallChange = 10080;
 					hScrollBar1.LargeChange = 40320;
 					break;
 				case 7:
 					bins = 12;
-					span = new TimeSpan((long) 26784000000000);
+					span = new TimeSpan(26784000000000);
 					xString = "MMM";
 					hScrollBar1.SmallChange = 44640;
 					hScrollBar1.LargeChange = 525600;
