@@ -394,14 +394,7 @@ namespace travelog
 			// Maps the clicked pixel to a time, zooms in one level, then scrolls so that time
 			// becomes the new left edge.
 			DateTime newStartingTime = startingTime.AddTicks(ts.Ticks * (mouseX - x_indent) / limit);
-			if (zoomlevel != 1) {
-				buttonZoomOut.Enabled = true;
-				zoomlevel--;
-				if (zoomlevel == 1) buttonZoomIn.Enabled = false;
-				calibrate();
-				// Fire an artificial ValueChanged event
-				hScrollBar1_ValueChanged(sender, e);
-			}
+			buttonZoomIn_Click(sender, e);
 
 			newValue = (int) ((newStartingTime.Subtract(earliestTime)).TotalMinutes);
 			// A click left of the plot gives a negative offset, so it is clamped to the first
